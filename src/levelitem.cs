@@ -1,0 +1,67 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class levelitem : MonoBehaviour
+{
+    public static GameObject Ins;
+
+    public GameObject star1;
+    public GameObject star2;
+    public GameObject star3;
+    public GameObject box;
+    int MaxLevel;
+    public int num;
+    // Use this for initialization
+    void Awake()
+    {
+
+    }
+    void Start()
+    {
+        GetComponent<Button>().onClick.AddListener(itemlevelclick);
+        num = LevelControler.index;
+        MaxLevel = PlayerPrefs.GetInt("MaxLevel");
+
+        int a = PlayerPrefs.GetInt("levelgame");
+
+
+        // Stars are shown only for the level saved in levelgame, and only if it is unlocked.
+        if(a<=MaxLevel)
+        {
+            int Star = PlayerPrefs.GetInt("ScoreLevel"+a.ToString());
+            // 1000 or more shows three stars; scores from 500 to 999 match no branch and change no
+            // star.
+            if (Star >= 1000)
+            {
+                star3.SetActive(true);
+            }
+            else if (Star >= 300 && Star < 500)
+            {
+                star2.SetActive(true);
+                star1.SetActive(false);
+            }
+            else if (Star >= 100 && Star < 300)
+            {
+                star1.SetActive(true);
+                star2.SetActive(false);
+            }
+        }
+
+    }
+    void itemlevelclick()
+    {
+        print("click");
+        MaxLevel = PlayerPrefs.GetInt("MaxLevel",1);
+        // The button's GameObject name must be the level number, or the conversion throws.
+        int index = System.Convert.ToInt32(name);
+        if (index <= MaxLevel)
+        {
+            Time.timeScale = 1;
+            ManagerSound.Ins.PlaySoundButton();
+            // Entering a level resets statusDan to 1 before the scene loads.
+            PlayerPrefs.SetInt("statusDan", 1);
+            PlayerPrefs.SetInt("levelgame", System.Convert.ToInt32(name));
+            Application.LoadLevel("Lever1");
+        }
+    }
+}
