@@ -8,13 +8,13 @@ public class LevelControler : MonoBehaviour
     public Sprite lvLock;
     public Sprite lvBoss;
     /// <summary>
-    /// Static: the count persists across scene loads instead of restarting per instance.
+    /// Static, and set back to 1 each time the screen wakes.
     /// </summary>
     public static int index = 1;
 
     void Awake()
     {
-
+        index = 1;
     }
     
 	void Start ()

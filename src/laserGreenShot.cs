@@ -2,10 +2,9 @@ using UnityEngine;
 
 public class laserGreenShot : MonoBehaviour {
 
-	void Start () 
+	void OnEnable () 
 	{
-		// Start runs only on first creation, so a reused pooled copy does not recycle itself
-		// again.
+		// Runs on every enable, so a reused pooled copy recycles itself again.
 		Invoke("Destroyobj",0.3f);
 	}
 	void Destroyobj(){

@@ -29,9 +29,8 @@ public class levelitem : MonoBehaviour
         if(a<=MaxLevel)
         {
             int Star = PlayerPrefs.GetInt("ScoreLevel"+a.ToString());
-            // 1000 or more shows three stars; scores from 500 to 999 match no branch and change no
-            // star.
-            if (Star >= 1000)
+            // 500 or more shows three stars.
+            if (Star >= 500)
             {
                 star3.SetActive(true);
             }
@@ -57,7 +56,7 @@ public class levelitem : MonoBehaviour
         if (index <= MaxLevel)
         {
             Time.timeScale = 1;
-            ManagerSound.Ins.PlaySoundButton();
+            SoundController.Instance.PlaySoundEffect(Sounds.button);
             // Entering a level resets statusDan to 1 before the scene loads.
             PlayerPrefs.SetInt("statusDan", 1);
             PlayerPrefs.SetInt("levelgame", System.Convert.ToInt32(name));
