@@ -22,10 +22,10 @@ public class levelitem : MonoBehaviour
         num = LevelControler.index;
         MaxLevel = PlayerPrefs.GetInt("MaxLevel");
 
-        int a = PlayerPrefs.GetInt("levelgame");
+        int a = System.Convert.ToInt32(name);
 
 
-        // Stars are shown only for the level saved in levelgame, and only if it is unlocked.
+        // Stars are shown for this button's level, and only if it is unlocked.
         if(a<=MaxLevel)
         {
             int Star = PlayerPrefs.GetInt("ScoreLevel"+a.ToString());

@@ -53,10 +53,10 @@ public class JobTests
     public void StarsFollowTheSavedScore(int score, int star)
     {
         PlayerPrefs.SetInt("MaxLevel", 2);
-        PlayerPrefs.SetInt("levelgame", 2);
+        PlayerPrefs.SetInt("levelgame", 1);
         PlayerPrefs.SetInt("ScoreLevel2", score);
         Open("LevelSelect");
-        var stars = GameObject.Find("1").transform;
+        var stars = GameObject.Find("2").transform;
         Assert.Equal(new[] { 0, 1, 2 }.Select(i => i == star), new[] { 0, 1, 2 }.Select(i => stars.GetChild(i).gameObject.activeSelf));
     }
 
