@@ -164,8 +164,7 @@ public class healthBar : MonoBehaviour {
 
 	void TruMauEnem(int scoreEnemy){
         ManagerController.Instance.cur_Health -= scoreEnemy;
-        // The cast forces float division so the ratio stays fractional, e.g. 60 / 120 = 0.5.
-        calhealth = (float)ManagerController.Instance.cur_Health / max_Health;
+        calhealth = ManagerController.Instance.cur_Health / max_Health;
 
         setHealthBar(calhealth);
 		if (ManagerController.Instance.cur_Health <= 0) {
@@ -174,9 +173,6 @@ public class healthBar : MonoBehaviour {
             player.SetActive(false);
             Invoke ("ShowGameOver", 3f);
 		}
-        else
-        {
-        }
 	}
 
     public void ShowGameOver()
@@ -188,7 +184,7 @@ public class healthBar : MonoBehaviour {
         else
         {
             // Endless mode awards half the score as coins, truncated: a score of 75 gives 37.
-            ManagerController.Instance.coin = (int)(PlayerControler.Ins.ScorePlayer / 2);
+            ManagerController.Instance.coin = PlayerControler.Ins.ScorePlayer / 2;
             coinGameOver.text = ManagerController.Instance.coin.ToString();
             ManagerController.Instance.Coin.text = ManagerController.Instance.coin.ToString();
             // Coins are added to the saved total, so each game over adds to Money rather than
@@ -199,7 +195,7 @@ public class healthBar : MonoBehaviour {
             // the best so far.
             if (PlayerControler.Ins.ScorePlayer > PlayerPrefs.GetInt("HighScoreEndless", 0))
             {
-                PlayerPrefs.SetInt("HighScoreEndless", (PlayerControler.Ins.ScorePlayer));
+                PlayerPrefs.SetInt("HighScoreEndless", PlayerControler.Ins.ScorePlayer);
 
             }
             highScore.text = PlayerPrefs.GetInt("HighScoreEndless").ToString();
@@ -437,8 +433,8 @@ public class healthBar : MonoBehaviour {
     }
     void ActivePlayer()
     {
-        base.gameObject.SetActive(true);
-        base.gameObject.transform.position = new Vector3(0, -2, 0);
+        gameObject.SetActive(true);
+        gameObject.transform.position = new Vector3(0, -2, 0);
     }
     void OnDisable()
 	{ StopAllCoroutines();
