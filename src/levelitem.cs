@@ -22,24 +22,24 @@ public class levelitem : MonoBehaviour
         num = LevelControler.index;
         MaxLevel = PlayerPrefs.GetInt("MaxLevel");
 
-        int a = System.Convert.ToInt32(name);
+        int level = System.Convert.ToInt32(name);
 
 
         // Stars are shown for this button's level, and only if it is unlocked.
-        if(a<=MaxLevel)
+        if(level<=MaxLevel)
         {
-            int Star = PlayerPrefs.GetInt("ScoreLevel"+a.ToString());
+            int score = PlayerPrefs.GetInt("ScoreLevel"+level.ToString());
             // 500 or more shows three stars.
-            if (Star >= 500)
+            if (score >= 500)
             {
                 star3.SetActive(true);
             }
-            else if (Star >= 300 && Star < 500)
+            else if (score >= 300 && score < 500)
             {
                 star2.SetActive(true);
                 star1.SetActive(false);
             }
-            else if (Star >= 100 && Star < 300)
+            else if (score >= 100 && score < 300)
             {
                 star1.SetActive(true);
                 star2.SetActive(false);
@@ -59,7 +59,7 @@ public class levelitem : MonoBehaviour
             SoundController.Instance.PlaySoundEffect(Sounds.button);
             // Entering a level resets statusDan to 1 before the scene loads.
             PlayerPrefs.SetInt("statusDan", 1);
-            PlayerPrefs.SetInt("levelgame", System.Convert.ToInt32(name));
+            PlayerPrefs.SetInt("levelgame", index);
             Application.LoadLevel("Lever1");
         }
     }
