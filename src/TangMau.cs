@@ -41,7 +41,7 @@ public class TangMau : MonoBehaviour
         {
             var step = speed * Time.deltaTime;
             rigd.isKinematic = true;
-            rigd.velocity = new Vector2(0, 0);
+            rigd.velocity = Vector2.zero;
             rigd.gravityScale = 0;
             // While the player is inactive the pickup stays put.
             if (PlayerControler.Ins.gameObject.activeSelf == true)
